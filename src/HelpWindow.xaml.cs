@@ -1,5 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
+using JalsaNor.Util;
+using JalsaNor.ViewModel;
 
 namespace JalsaNor
 {
@@ -15,6 +17,18 @@ namespace JalsaNor
         {
             // The text block starts empty, so help text must be set in textHelp after this call.
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// constructor showing the help of a tab
+        /// </summary>
+        /// <param name="helpType">The tab.</param>
+        public HelpWindow(HelpType helpType) : this()
+        {
+            var helpViewModel = new HelpViewModel(helpType);
+            Title = helpViewModel.TitleLabel;
+            textHelp.Text = helpViewModel.HelpDescription;
+            Closed += (s, e) => helpViewModel.UnregisterEvents();
         }
     }
 }

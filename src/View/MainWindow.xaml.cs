@@ -80,6 +80,7 @@ namespace JalsaNor.View
 
         private void ButtonConnectClick(object sender, RoutedEventArgs e)
         {
+            mainViewModel.PassBoxPassword = passBox.Password;
             mainViewModel.Connect();
         }   
 
@@ -222,8 +223,6 @@ namespace JalsaNor.View
             if (passwordWindow.passwordViewModel.PasswordSet)
             {
                 string password = passwordWindow.passwordBox1.Password;
-                // A wrong password is dropped silently here, unlike the prompt tab, which shows a
-                // message.
                 if (mainViewModel.VerifyPassword(password))
                 {
                     BackgroundWorker worker = new BackgroundWorker();
@@ -252,6 +251,11 @@ namespace JalsaNor.View
                         }
                     };
                     worker.RunWorkerAsync();
+                }
+                else
+                {
+                    mainViewModel.StatusBarText = Properties.Resources.WrongPassword;
+                    mainViewModel.CmdOutputTextBlockActions = Properties.Resources.WrongPassword;
                 }
             }
         }

@@ -58,9 +58,8 @@ namespace JalsaNor.View
         {
             if (e.Key == Key.Return)
             {
-                // A null argument takes the Close path without setting DialogResult, so ShowDialog
-                // returns false when Enter is pressed.
-                OnCloseRequested(this, null);
+                // Enter confirms the password as OK does.
+                passwordViewModel.OkCommand.Execute(null);
             }
 
         }
