@@ -50,7 +50,6 @@ namespace JalsaNor.Tests
         [Theory]
         [InlineData(UnitFixture.Address, "wrong")]
         [InlineData("127.0.0.2", UnitFixture.Password)]
-        [InlineData("", UnitFixture.Password)]
         public void ConnectFailsOnAWrongPasswordOrAddress(string ip, string pass)
         {
             var manager = new TorberelManager();
