@@ -40,6 +40,14 @@ namespace JalsaNor
         public MainWindow()
         {
             InitializeComponent();
+            // The earlier version's settings are carried over once, before the list is read, so
+            // no later save is replaced by them.
+            if (Settings.Default.UpgradeRequired)
+            {
+                Settings.Default.Upgrade();
+                Settings.Default.UpgradeRequired = false;
+                Settings.Default.Save();
+            }
             comboIps.ItemsSource = Settings.Default.ips;
             // Any saved culture other than en-US shows Portuguese as checked.
             if (Settings.Default.ApplicationCulture == "en-US") enusitem.IsChecked = true;
@@ -128,7 +136,6 @@ namespace JalsaNor
                     {
                         Settings.Default.ips.Add(ipAddress);
                         Settings.Default.Save();
-                        Settings.Default.Upgrade();
                     }                   
                     tabLog.IsEnabled = true;
                     tabPrompt.IsEnabled = true;
@@ -645,10 +652,11 @@ namespace JalsaNor
 
         private void ComboIpsKeyDown(object sender, KeyEventArgs e)
         {
-            if (e.Key == Key.Return)
+            if (e.Key == Key.Return && buttonConnect.IsEnabled)
             {
-                // Return in the address box starts the same connect as the button. The handler
-                // does not use its sender or args, so null is passed.
+                // Return in the address box starts the same connect as the button, and only while
+                // the button is enabled. The handler does not use its sender or args, so null is
+                // passed.
                 ButtonConnectClick(this, null);
             }
         }

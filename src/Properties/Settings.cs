@@ -39,5 +39,17 @@ namespace JalsaNor.Properties
             get { return (string)this["ApplicationCulture"]; }
             set { this["ApplicationCulture"] = value; }
         }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether the earlier version's settings are still to be
+        /// carried over.
+        /// </summary>
+        [UserScopedSetting]
+        [DefaultSettingValue("True")]
+        public bool UpgradeRequired
+        {
+            get { return (bool)this["UpgradeRequired"]; }
+            set { this["UpgradeRequired"] = value; }
+        }
     }
 }

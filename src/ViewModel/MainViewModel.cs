@@ -41,6 +41,12 @@ namespace JalsaNor.ViewModel
         private string infoCfgLabel;
 
         /// <summary>
+        /// True while a connect runs, so a second Return or click can't start another on the
+        /// same connection.
+        /// </summary>
+        private bool connecting;
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="MainViewModel"/> class.
         /// </summary>
         /// <param name="culture">The culture the window started with.</param>
@@ -146,6 +152,12 @@ namespace JalsaNor.ViewModel
         /// </summary>
         public void Connect()
         {
+            if (this.connecting)
+            {
+                return;
+            }
+
+            this.connecting = true;
             StatusBarText = Resources.Connecting;
             var ip = ComboIpsText;
             var auth = UseUserAuth;
@@ -160,6 +172,7 @@ namespace JalsaNor.ViewModel
                 },
                 result =>
                 {
+                    this.connecting = false;
                     if (!(bool)result)
                     {
                         StatusBarText = Resources.CantConnect + ip;

@@ -1,6 +1,8 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
+using System.Net.NetworkInformation;
 using System.Threading;
 using System.Windows.Threading;
 using JalsaNor.Properties;
@@ -54,6 +56,27 @@ namespace JalsaNor.Tests
             Assert.Equal(System.Net.Dns.GetHostName(), viewModel.InfoCfgLabel);
             Assert.True(Settings.Default.ips.Contains(UnitFixture.Address));
             viewModel.Close();
+        }
+
+        [Fact]
+        public void ConnectTwiceWhileConnectingLeavesNoSessionOpen()
+        {
+            Func<int> sessions = () => IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections()
+                .Count(c => c.RemoteEndPoint.Port == 22 && c.State == TcpState.Established);
+            var before = sessions();
+            var viewModel = new MainViewModel("en-US") { ComboIpsText = UnitFixture.Address };
+            RunAndWait(
+                viewModel,
+                () =>
+                {
+                    viewModel.Connect();
+                    viewModel.Connect();
+                },
+                () => viewModel.StatusBarText == Resources.Connected);
+            Thread.Sleep(2000);
+            viewModel.Disconnect();
+            Thread.Sleep(500);
+            Assert.Equal(before, sessions());
         }
 
         [Fact]
