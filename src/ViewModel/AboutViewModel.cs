@@ -17,7 +17,7 @@ namespace JalsaNor.ViewModel
         /// <value>The title label.</value>
         public string TitleLabel
         {
-            get { return string.Format("{0}", Resources.About); }
+            get { return Resources.About; }
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace JalsaNor.ViewModel
         /// <value>The trademark label.</value>
         public string TrademarkLabel
         {
-            get { return $"{Resources.GE_is_a_trademark_of_General_Electric_Company_and_is_used_under_trademark_license}"; }
+            get { return Resources.GE_is_a_trademark_of_General_Electric_Company_and_is_used_under_trademark_license; }
         }
 
         /// <summary>

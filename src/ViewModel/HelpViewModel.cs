@@ -14,7 +14,7 @@ namespace JalsaNor.ViewModel
         /// <value>The title label.</value>
         public string TitleLabel
         {
-            get { return string.Format("{0}", Resources.Help); }
+            get { return Resources.Help; }
         }
 
         /// <summary>
