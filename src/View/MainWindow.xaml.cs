@@ -102,7 +102,7 @@ namespace JalsaNor.View
                 CheckFileExists = false,
                 DefaultExt = ".tgz",
                 Filter = "TGZ|*.tgz",
-                InitialDirectory = System.Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
+                InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop),
                 FileName = mainViewModel.TextPathText
             };
 
@@ -214,7 +214,6 @@ namespace JalsaNor.View
         /// </summary>
         private void RebootTreeItemSelected(object sender, RoutedEventArgs e)
         {
-            bool retorno;
             PasswordWindow passwordWindow = new PasswordWindow { Owner = this };
             passwordWindow.passwordViewModel.SetUser(mainViewModel.GetUser());
             passwordWindow.ShowDialog();
@@ -226,14 +225,14 @@ namespace JalsaNor.View
                 if (mainViewModel.VerifyPassword(password))
                 {
                     BackgroundWorker worker = new BackgroundWorker();
-                    retorno = false;
+                    var retorno = false;
 
-                    worker.DoWork += (object s, DoWorkEventArgs args) =>
+                    worker.DoWork += (s, args) =>
                     {
                         retorno = mainViewModel.Reboot();
                     };
 
-                    worker.RunWorkerCompleted += (object s, RunWorkerCompletedEventArgs args) =>
+                    worker.RunWorkerCompleted += (s, args) =>
                     {
                         // On success the session is dropped and the Connect tab shown, since the
                         // device goes offline while it restarts.
@@ -332,7 +331,7 @@ namespace JalsaNor.View
         {
             if (string.IsNullOrEmpty(mainViewModel.TextPathText))
             {
-                var path = System.Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                var path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 var date = DateTime.Now.ToString("yyyyMMdd,HHmmss");
                 var filename = infoCfgLabel.Content + "," + date + ".tgz";
                 var result = Path.Combine(path, filename);
